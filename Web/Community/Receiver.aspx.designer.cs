@@ -1,0 +1,8 @@
+// The controls of Community/Receiver.aspx that its code uses (Web Application designer file).
+public partial class Community_Receiver
+{
+    protected System.Web.UI.WebControls.GridView GridView1;
+    protected Wuqi.Webdiyer.AspNetPager ListPager;
+    protected System.Web.UI.WebControls.HyperLink hlRemove;
+    protected System.Web.UI.WebControls.TextBox txtKeyword;
+}

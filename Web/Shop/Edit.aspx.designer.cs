@@ -1,0 +1,18 @@
+// The controls of Shop/Edit.aspx that its code uses (Web Application designer file).
+public partial class Shop_Edit
+{
+    protected System.Web.UI.HtmlControls.HtmlGenericControl AlertDiv;
+    protected System.Web.UI.WebControls.DropDownList ddlCommunity;
+    protected System.Web.UI.WebControls.DropDownList ddlStatus;
+    protected System.Web.UI.WebControls.DropDownList ddlType;
+    protected System.Web.UI.WebControls.HyperLink hlBack;
+    protected System.Web.UI.WebControls.TextBox txtAera1;
+    protected System.Web.UI.WebControls.TextBox txtAera2;
+    protected System.Web.UI.WebControls.TextBox txtContact;
+    protected System.Web.UI.WebControls.TextBox txtDescription;
+    protected System.Web.UI.WebControls.TextBox txtFee;
+    protected System.Web.UI.WebControls.TextBox txtFloor;
+    protected System.Web.UI.WebControls.TextBox txtName;
+    protected System.Web.UI.WebControls.TextBox txtOwner;
+    protected System.Web.UI.WebControls.TextBox txtRent;
+}
