@@ -86,6 +86,12 @@ public class Browser
         get { return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Html, "<script.*?</script>|<[^>]*>", " ", RegexOptions.Singleline), "&nbsp;", " ")), "\\s+", " "); }
     }
 
+    /// <summary>The page source with entities decoded, for reading links and scripts.</summary>
+    public string Source
+    {
+        get { return WebUtility.HtmlDecode(Html); }
+    }
+
     public string Value(string id)
     {
         Match input = Regex.Match(Html, "<input[^>]*id=\"" + id + "\"[^>]*>");
