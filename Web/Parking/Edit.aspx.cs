@@ -52,11 +52,11 @@ public partial class Parking_Edit : MojoCube.Api.UI.MyPage
                 txtAera.Text = data.Area.ToString();
                 txtRent.Text = data.Rent.ToString();
                 txtDescription.Text = data.Description;
-                this.Title = "商铺编辑：" + txtName.Text.Trim();
+                this.Title = "车位编辑：" + txtName.Text.Trim();
             }
             else
             {
-                this.Title = "商铺编辑";
+                this.Title = "车位编辑";
             }
         }
     }
