@@ -16,6 +16,7 @@ public class Browser
     public const string Root = "http://127.0.0.1:8080/";
     private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
     public string Html { get; private set; }
+    public bool AllowErrors;
     public string Url { get; private set; }
 
     public static Browser SignedIn()
@@ -108,7 +109,7 @@ public class Browser
     {
         Url = response.RequestMessage.RequestUri.ToString();
         Html = response.Content.ReadAsStringAsync().Result;
-        Assert.True(response.IsSuccessStatusCode, Url + " answered " + (int)response.StatusCode + ": " + Text);
+        Assert.True(AllowErrors || response.IsSuccessStatusCode, Url + " answered " + (int)response.StatusCode + ": " + Text);
         return Html;
     }
 }
