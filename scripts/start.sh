@@ -15,6 +15,7 @@ if [ ! -f "$RUN/pg/PG_VERSION" ]; then
 fi
 su postgres -c "$PG/pg_ctl -D $RUN/pg -o '-p 5433 -k $RUN/pg -c listen_addresses=127.0.0.1' -l $RUN/pg/log -w start" > /dev/null
 
+export PGOPTIONS="-c client_min_messages=warning"
 psql_() { psql -h 127.0.0.1 -p 5433 -U postgres -v ON_ERROR_STOP=1 -q "$@"; }
 if [ "${1:-}" = "--fresh" ]; then
   psql_ -c "drop database if exists property"
