@@ -55,6 +55,7 @@ public class CommunityBuildingTests
         Assert.Contains("href=\"javascript:setReceiver1('','');\"", browser.Source);
 
         browser.Get("Community/Edit.aspx");
+        Assert.Contains("<a id=\"hlReceiver\" rel=\"opener\" href=\"Receiver.aspx\" target=\"_blank\">", browser.Html);   // the picker writes into its opener
         browser.Post(new() { ["txtName"] = "Sunny Estate", ["txtAddress"] = "1 Main Road", ["txtReceiver"] = "管理员", ["txtReceiverID"] = "1" }, "btnSave");
         Assert.Contains("/Community/List.aspx", browser.Url);
         Assert.Equal(1L, Db.Scalar("select count(*) from Community_List where Name='Sunny Estate' and fk_User=1 and fk_Department=1"));

@@ -15,7 +15,7 @@
     <p>开始日期 <asp:TextBox ID="txtStartDate" runat="server" /></p>
     <p>结束日期 <asp:TextBox ID="txtEndDate" runat="server" /></p>
     <p>描述 <asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" /></p>
-    <p>业主 <asp:TextBox ID="txtReceiver" runat="server" /><asp:TextBox ID="txtReceiverID" runat="server" style="display:none" /> <asp:HyperLink ID="hlReceiver" runat="server" Target="_blank" Text="选择" /></p>
+    <p>业主 <asp:TextBox ID="txtReceiver" runat="server" /><asp:TextBox ID="txtReceiverID" runat="server" style="display:none" /> <asp:HyperLink ID="hlReceiver" runat="server" Target="_blank" rel="opener" Text="选择" /></p>
     <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
     <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
 </form>

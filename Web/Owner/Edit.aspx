@@ -17,7 +17,7 @@
     <p>职业 <asp:TextBox ID="txtJob" runat="server" /></p>
     <p>地址 <asp:TextBox ID="txtAddress" runat="server" /></p>
     <p>描述 <asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" /></p>
-    <p>上级业主 <asp:TextBox ID="txtReceiver" runat="server" /><asp:TextBox ID="txtReceiverID" runat="server" style="display:none" /> <asp:HyperLink ID="hlReceiver" runat="server" Target="_blank" Text="选择" /></p>
+    <p>上级业主 <asp:TextBox ID="txtReceiver" runat="server" /><asp:TextBox ID="txtReceiverID" runat="server" style="display:none" /> <asp:HyperLink ID="hlReceiver" runat="server" Target="_blank" rel="opener" Text="选择" /></p>
     <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
     <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
 </form>
