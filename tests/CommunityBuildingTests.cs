@@ -1,3 +1,5 @@
+using System.Net;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -51,7 +53,7 @@ public class CommunityBuildingTests
         Browser browser = Browser.SignedIn();
         browser.Get("Community/Receiver.aspx");
         browser.Post(new() { ["txtKeyword"] = "物业管理部" }, "lnbSearch|");
-        Assert.Contains("javascript:setReceiver1('管理员','1');", browser.Source);
+        Assert.Contains("javascript:setReceiver1('管理员','1');", System.Uri.UnescapeDataString(browser.Source));
         Assert.Contains("href=\"javascript:setReceiver1('','');\"", browser.Source);
 
         browser.Get("Community/Edit.aspx");
@@ -66,6 +68,34 @@ public class CommunityBuildingTests
         browser.Post(new() { ["txtName"] = "Sunny Estate II" }, "btnSave");
         Assert.Contains("Sunny Estate II", browser.Text);
         Assert.Equal(1L, Db.Scalar("select count(*) from Community_List"));
+    }
+
+    [Fact]
+    public void PickersShowAndPassAUsersFullNameAsText()
+    {
+        const string name = "Li \"<b>Bo</b>' 100%27";
+        Db.Execute("delete from User_List where UserName='quoted'");
+        Db.Execute("insert into User_List (fk_Department, UserName, FullName, ImagePath) values (1, 'quoted', 'Li \"<b>Bo</b>'' 100%27', 'face.png')");
+        try
+        {
+            foreach (string page in new[] { "Community/Receiver.aspx", "Building/Receiver.aspx" })
+            {
+                Browser browser = Browser.SignedIn();
+                browser.Get(page);
+                Assert.DoesNotContain("<b>", browser.Html);
+                Assert.Contains(name, browser.Text);
+                Assert.Equal(name, WebUtility.HtmlDecode(Regex.Match(browser.Html, "title=\"([^\"]*)\"").Groups[1].Value));
+                // A javascript: link is percent-decoded by the browser, then run as script.
+                string script = System.Uri.UnescapeDataString(Regex.Match(browser.Source, "javascript:setReceiver1\\('[^\"]*(?=\">选择</a>)").Value);
+                Match call = Regex.Match(script, "^javascript:setReceiver1\\('((?:[^'\\\\]|\\\\.)*)','(\\d+)'\\);$");
+                Assert.True(call.Success, script);
+                Assert.Equal(name, JsonSerializer.Deserialize<string>("\"" + call.Groups[1].Value + "\""));
+            }
+        }
+        finally
+        {
+            Db.Execute("delete from User_List where UserName='quoted'");
+        }
     }
 
     [Fact]
@@ -99,7 +129,7 @@ public class CommunityBuildingTests
         Db.Execute("insert into Building_List (fk_Community, Name) values (2, 'South Tower')");
         Browser browser = Browser.SignedIn();
         browser.Get("Building/Receiver.aspx");
-        Assert.Contains("javascript:setReceiver1('管理员','1');", browser.Source);
+        Assert.Contains("javascript:setReceiver1('管理员','1');", System.Uri.UnescapeDataString(browser.Source));
 
         browser.Get("Building/Edit.aspx");
         browser.Post(new() { ["txtName"] = "Block A" }, "btnSave");

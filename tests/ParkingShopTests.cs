@@ -11,13 +11,15 @@ public class ParkingShopTests
     [Fact]
     public void ParkingListFiltersByEstateNameAndContact()
     {
-        Db.Execute("insert into Parking_List (fk_Community, Name, Owner, Contact, TypeID, StatusID, Rent) values (1, 'N-01', 'Li', '138', 1, 2, 300), (2, 'S-01', 'Wang', '139', 0, 0, 0), (2, 'S-02', '', '', 0, 0, 0)");
+        Db.Execute("insert into Community_List (Name, Address) values ('South Gate', 'Road')");
+        Db.Execute("insert into Parking_List (fk_Community, Name, Owner, Contact, TypeID, StatusID, Rent) values (1, 'N-01', 'Li', '138', 1, 2, 300), (2, 'S-01', 'Wang', '139', 0, 0, 0), (2, 'S-02', '', '', 0, 0, 0), (3, 'G-01', '', '', 0, 0, 0)");
         Browser browser = Browser.SignedIn();
         browser.Get("Parking/List.aspx");
         Assert.Contains("N-01 Li 138 300 地下车位 出售", browser.Text);
         Assert.Contains("S-02", browser.Text);
         browser.Post(new() { ["ddlCommunity"] = "2" }, "btnSearch");
         Assert.DoesNotContain("N-01", browser.Text);
+        Assert.DoesNotContain("G-01", browser.Text);   // South Gate holds the name South, but is another estate
         browser.Post(new() { ["txtName"] = "02" }, "btnSearch");
         Assert.DoesNotContain("S-01", browser.Text);
         Assert.Contains("S-02", browser.Text);

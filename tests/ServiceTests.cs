@@ -54,6 +54,9 @@ public class ServiceTests
         Db.Execute("insert into Device_List (fk_Community, Name, Price) values (1, 'Pump_2', 10)");
         Browser browser = Browser.SignedIn();
         browser.Get("Device/Edit.aspx");
+        browser.Post(new() { ["ddlCommunity"] = "1", ["txtName"] = "Lift motor", ["txtBuyDate"] = "next spring" }, "btnSave");
+        Assert.Contains("请填写正确的购买日期", browser.Text);
+        Assert.Equal(1L, Db.Scalar("select count(*) from Device_List"));
         browser.Post(new() { ["ddlCommunity"] = "1", ["txtName"] = "Lift motor", ["txtBrand"] = "Acme", ["txtPrice"] = "1234.56",
             ["txtQty"] = "2", ["txtBuyDate"] = "2025-03-04", ["txtUseTime"] = "not a number" }, "btnSave");
         Assert.Contains("North Lift motor Acme 1,234.6 2 2025-03-04", browser.Text);

@@ -55,9 +55,7 @@ public partial class Activity_List : MojoCube.Api.UI.MyPage
         // An empty item text is the blank first entry, meaning no community filter.
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            // Single quotes are doubled so a name like O'Neil stays inside the literal instead of
-            // ending it. The N prefix keeps Chinese text intact in the LIKE match.
-            Where += " and CommunityName like N'%" + QuoteLiteral(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            Where += " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
         if (txtTitle.Text.Trim() != "")
         {

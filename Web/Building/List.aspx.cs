@@ -79,7 +79,7 @@ public class Building_List : MyPage, System.Web.SessionState.IRequiresSessionSta
         string where = "1=1";
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            where = where + " and CommunityName like '%" + CheckSql.Filter(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            where = where + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
         if (txtName.Text.Trim() != "")
         {

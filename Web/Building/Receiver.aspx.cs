@@ -108,7 +108,7 @@ public class Building_Receiver : MyPage, System.Web.SessionState.IRequiresSessio
             if (((Label)e.Row.FindControl("lblThumbnail")).Text != "")
             {
                 string _imgpath = "../Files.aspx?image=" + Security.EncryptString(((Label)e.Row.FindControl("lblThumbnail")).Text);
-                ((Label)e.Row.FindControl("lblThumbnail")).Text = "<a href=\"" + _imgpath + "\" class=\"fancybox fancybox.image\" data-fancybox-group=\"gallery\" title=\"" + ((Label)e.Row.FindControl("lblFullName")).Text + "\"><img src=\"" + _imgpath + "&cut=50,50\" class=\"img-circle\" style=\"width:25px; height:25px;\" /></a>";
+                ((Label)e.Row.FindControl("lblThumbnail")).Text = "<a href=\"" + _imgpath + "\" class=\"fancybox fancybox.image\" data-fancybox-group=\"gallery\" title=\"" + HttpUtility.HtmlAttributeEncode(((Label)e.Row.FindControl("lblFullName")).Text) + "\"><img src=\"" + _imgpath + "&cut=50,50\" class=\"img-circle\" style=\"width:25px; height:25px;\" /></a>";
             }
             else
             {
@@ -116,7 +116,7 @@ public class Building_Receiver : MyPage, System.Web.SessionState.IRequiresSessio
             }
 
             HyperLink gvAdd = (HyperLink)e.Row.FindControl("gvAdd");
-            gvAdd.NavigateUrl = "javascript:setReceiver1('" + ((Label)e.Row.FindControl("lblFullName")).Text + "','" + ((Label)e.Row.FindControl("lblID")).Text + "');";
+            gvAdd.NavigateUrl = "javascript:setReceiver1('" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(((Label)e.Row.FindControl("lblFullName")).Text)) + "','" + ((Label)e.Row.FindControl("lblID")).Text + "');";
         }
     }
 }

@@ -19,7 +19,7 @@ function setReceiver1(name, id) {
             <asp:TemplateField><ItemTemplate><asp:Label ID="lblThumbnail" runat="server" Text='<%# Eval("ImagePath") %>' /></ItemTemplate></asp:TemplateField>
             <asp:TemplateField HeaderText="编号" SortExpression="pk_User"><ItemTemplate><asp:Label ID="lblID" runat="server" Text='<%# Eval("pk_User") %>' /></ItemTemplate></asp:TemplateField>
             <asp:TemplateField HeaderText="用户名" SortExpression="UserName"><ItemTemplate><%# Eval("UserName") %></ItemTemplate></asp:TemplateField>
-            <asp:TemplateField HeaderText="姓名" SortExpression="FullName"><ItemTemplate><asp:Label ID="lblFullName" runat="server" Text='<%# Eval("FullName") %>' /></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="姓名" SortExpression="FullName"><ItemTemplate><asp:Label ID="lblFullName" runat="server" Visible="false" Text='<%# Eval("FullName") %>' /><%# HttpUtility.HtmlEncode(Eval("FullName")) %></ItemTemplate></asp:TemplateField>
             <asp:TemplateField HeaderText="部门" SortExpression="DepartmentName"><ItemTemplate><%# Eval("DepartmentName") %></ItemTemplate></asp:TemplateField>
             <asp:TemplateField><ItemTemplate><asp:HyperLink ID="gvAdd" runat="server" Text="选择" /></ItemTemplate></asp:TemplateField>
         </Columns>

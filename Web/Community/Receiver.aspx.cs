@@ -94,7 +94,7 @@ public partial class Community_Receiver : MyPage
             if (((Label)e.Row.FindControl("lblThumbnail")).Text != "")
             {
                 string strImage = "../Files.aspx?image=" + Security.EncryptString(((Label)e.Row.FindControl("lblThumbnail")).Text);
-                ((Label)e.Row.FindControl("lblThumbnail")).Text = "<a href=\"" + strImage + "\" class=\"fancybox fancybox.image\" data-fancybox-group=\"gallery\" title=\"" + ((Label)e.Row.FindControl("lblFullName")).Text + "\"><img src=\"" + strImage + "&cut=50,50\" class=\"img-circle\" style=\"width:25px; height:25px;\" /></a>";
+                ((Label)e.Row.FindControl("lblThumbnail")).Text = "<a href=\"" + strImage + "\" class=\"fancybox fancybox.image\" data-fancybox-group=\"gallery\" title=\"" + HttpUtility.HtmlAttributeEncode(((Label)e.Row.FindControl("lblFullName")).Text) + "\"><img src=\"" + strImage + "&cut=50,50\" class=\"img-circle\" style=\"width:25px; height:25px;\" /></a>";
             }
             else
             {
@@ -102,7 +102,7 @@ public partial class Community_Receiver : MyPage
             }
 
             HyperLink hlAdd = (HyperLink)e.Row.FindControl("gvAdd");
-            hlAdd.NavigateUrl = "javascript:setReceiver1('" + ((Label)e.Row.FindControl("lblFullName")).Text + "','" + ((Label)e.Row.FindControl("lblID")).Text + "');";
+            hlAdd.NavigateUrl = "javascript:setReceiver1('" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(((Label)e.Row.FindControl("lblFullName")).Text)) + "','" + ((Label)e.Row.FindControl("lblID")).Text + "');";
             
         }
     }

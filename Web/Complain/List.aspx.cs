@@ -63,7 +63,7 @@ public partial class Complain_List : MyPage
         //所属小区
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            strWhere = strWhere + " and CommunityName like '%" + CheckSql.Filter(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            strWhere = strWhere + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
 
         //标题

@@ -124,6 +124,13 @@ public class Device_Edit : MyPage
             AlertDiv.InnerHtml = MojoCube.Office.String.ShowAlert("danger", "请填写设备名称");
             return;
         }
+        // The list and this page parse the stored purchase date again, so only a date is taken.
+        DateTime buyDate;
+        if (txtBuyDate.Text.Trim() != "" && !DateTime.TryParse(txtBuyDate.Text.Trim(), out buyDate))
+        {
+            AlertDiv.InnerHtml = MojoCube.Office.String.ShowAlert("danger", "请填写正确的购买日期");
+            return;
+        }
 
         //变量定义
         Device.List MyInfo = new Device.List();

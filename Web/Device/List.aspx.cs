@@ -98,9 +98,7 @@ public class Device_List : MyPage
         string strWhere = "1=1";
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            // Both filters are inlined into the where text, so every user value must pass through
-            // LikeContains first.
-            strWhere = strWhere + " and CommunityName like " + LikeContains(ddlCommunity.SelectedItem.Text.Trim());
+            strWhere = strWhere + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
         if (txtName.Text.Trim() != "")
         {

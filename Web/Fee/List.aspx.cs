@@ -58,7 +58,7 @@ public class Fee_List : MyPage
         string where = "1=1";
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            where = where + " and CommunityName like '%" + CheckSql.Filter(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            where = where + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
         if (txtName.Text.Trim() != "")
         {

@@ -47,14 +47,9 @@ public partial class Parking_List : MojoCube.Api.UI.MyPage
         ap.TableName = "View_Parking_List";
         ap.strGetFields = "*";
         string strWhere = "1=1";
-        // The community filter matches on the displayed name with LIKE, not on the key. A name
-        // that is part of another name, such as A inside AB, also brings back rows from the other
-        // community.
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            // Single quotes are doubled before the text goes inside N'...', so a value like O'Neil
-            // stays one string constant. The N prefix keeps Chinese text as Unicode.
-            strWhere = strWhere + " and CommunityName like N'%" + SqlLiteralText(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            strWhere = strWhere + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
         if (txtName.Text.Trim() != "")
         {

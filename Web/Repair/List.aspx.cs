@@ -71,7 +71,7 @@ public class Repair_List : MyPage, System.Web.SessionState.IRequiresSessionState
 
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            sWhere = sWhere + " and CommunityName like '%" + CheckSql.Filter(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            sWhere = sWhere + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
 
          if (txtTitle.Text.Trim() != "")

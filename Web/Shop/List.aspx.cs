@@ -59,7 +59,7 @@ public partial class Shop_List : MojoCube.Api.UI.MyPage
         string strWhere = "1=1";
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
-            strWhere = strWhere + " and CommunityName like '%" + CheckSql.Filter(ddlCommunity.SelectedItem.Text.Trim()) + "%'";
+            strWhere = strWhere + " and fk_Community=" + int.Parse(ddlCommunity.SelectedValue);
         }
 
         if (txtName.Text.Trim() != "")
