@@ -42,12 +42,12 @@ public partial class Community_List : MyPage
     }
     private void GridBind()
     {
-        AdminPager apIssue = new AdminPager(ListPager);
-        apIssue.PageSize = String.PageSize();
-        apIssue.ConnStr = Connection.ConnString();
+        AdminPager pager = new AdminPager(ListPager);
+        pager.PageSize = String.PageSize();
+        pager.ConnStr = Connection.ConnString();
 
-        apIssue.TableName = "Community_List";
-        apIssue.strGetFields = "*";
+        pager.TableName = "Community_List";
+        pager.strGetFields = "*";
 
         string strWhere = "1=1";
         if (txtName.Text.Trim() != "")
@@ -58,11 +58,11 @@ public partial class Community_List : MyPage
         {
             strWhere += " and Address like '%" + SqlLiteral(txtAddress.Text.Trim()) + "%'";
         }
-        apIssue.where = strWhere;
+        pager.where = strWhere;
 
-        apIssue.fldName = ViewState["OrderByKey"].ToString();
-        apIssue.OrderType = (bool)ViewState["OrderByType"];
-        GridView1.DataSource = apIssue.GetTable();
+        pager.fldName = ViewState["OrderByKey"].ToString();
+        pager.OrderType = (bool)ViewState["OrderByType"];
+        GridView1.DataSource = pager.GetTable();
         GridView1.DataBind();
         GridView1.AlternatingRowStyle.BackColor = Color.FromArgb(16382457);
         if (GridView1.Rows.Count == 0)

@@ -38,22 +38,22 @@ public partial class Community_Receiver : MyPage
     //数据绑定函数
     private void GridBind()
     {
-        AdminPager apIssue = new AdminPager(ListPager);
-        apIssue.PageSize = String.PageSize();
-        apIssue.ConnStr = Connection.ConnString();
+        AdminPager pager = new AdminPager(ListPager);
+        pager.PageSize = String.PageSize();
+        pager.ConnStr = Connection.ConnString();
 
-        apIssue.TableName = "View_User_List";
-        apIssue.strGetFields = "*";
+        pager.TableName = "View_User_List";
+        pager.strGetFields = "*";
 
         if (txtKeyword.Text.Trim() != "")
         {
             string strKeyword = SqlLiteral(txtKeyword.Text.Trim());  
-            apIssue.where = "(UserName like '%" + strKeyword + "%' or FullName like '%" + strKeyword + "%' or DepartmentName like '%" + strKeyword + "%')";
+            pager.where = "(UserName like '%" + strKeyword + "%' or FullName like '%" + strKeyword + "%' or DepartmentName like '%" + strKeyword + "%')";
         }
 
-        apIssue.fldName = ViewState["OrderByKey"].ToString();
-        apIssue.OrderType = (bool)ViewState["OrderByType"];
-        GridView1.DataSource = apIssue.GetTable();
+        pager.fldName = ViewState["OrderByKey"].ToString();
+        pager.OrderType = (bool)ViewState["OrderByType"];
+        GridView1.DataSource = pager.GetTable();
         GridView1.DataBind();       
     }
 
