@@ -68,8 +68,8 @@ public class Building_Receiver : MyPage, System.Web.SessionState.IRequiresSessio
         pager.strGetFields = "*";
         if (txtKeyword.Text.Trim() != "")
         {
-            string txtKeyword_S = CheckSql.Filter(txtKeyword.Text.Trim());
-            pager.where = "(UserName like '%" + txtKeyword_S + "%' or FullName like '%" + txtKeyword_S + "%' or DepartmentName like '%" + txtKeyword_S + "%')";
+            string keyword = CheckSql.Filter(txtKeyword.Text.Trim());
+            pager.where = "(UserName like '%" + keyword + "%' or FullName like '%" + keyword + "%' or DepartmentName like '%" + keyword + "%')";
         }
 
         pager.fldName = ViewState["OrderByKey"].ToString();
