@@ -67,36 +67,36 @@ public class Fee_Edit : MyPage
                 // postback, its presence is the only thing that tells an edit from a new item.
                 ViewState["pk_Fee"] = Security.DecryptString(Request.QueryString["id"]);
 
-                Fee.List q2 = new Fee.List();
-                q2.GetData(int.Parse(ViewState["pk_Fee"].ToString()));
+                Fee.List fee = new Fee.List();
+                fee.GetData(int.Parse(ViewState["pk_Fee"].ToString()));
 
-                Sql.ddlFindByValue(ddlCommunity, q2.fk_Community.ToString());
-                Sql.ddlFindByValue(ddlType, q2.TypeID.ToString());
-                Sql.ddlFindByValue(ddlStatus, q2.StatusID.ToString());
+                Sql.ddlFindByValue(ddlCommunity, fee.fk_Community.ToString());
+                Sql.ddlFindByValue(ddlType, fee.TypeID.ToString());
+                Sql.ddlFindByValue(ddlStatus, fee.StatusID.ToString());
 
-                txtName.Text = q2.Name;
-                txtAmount1.Text = q2.Amount1.ToString();
-                txtAmount2.Text = q2.Amount2.ToString();
+                txtName.Text = fee.Name;
+                txtAmount1.Text = fee.Amount1.ToString();
+                txtAmount2.Text = fee.Amount2.ToString();
                 // An empty date is left blank instead of being parsed. Parse would throw on an
                 // empty string.
-                if (q2.StartDate != "")
+                if (fee.StartDate != "")
                 {
-                    txtStartDate.Text = DateTime.Parse(q2.StartDate).ToString("yyyy-MM-dd");
+                    txtStartDate.Text = DateTime.Parse(fee.StartDate).ToString("yyyy-MM-dd");
                 }
-                if (q2.EndDate != "")
+                if (fee.EndDate != "")
                 {
-                    txtEndDate.Text = DateTime.Parse(q2.EndDate).ToString("yyyy-MM-dd");
+                    txtEndDate.Text = DateTime.Parse(fee.EndDate).ToString("yyyy-MM-dd");
                 }
-                txtDescription.Text = q2.Description;
+                txtDescription.Text = fee.Description;
 
-                txtReceiverID.Text = q2.fk_Owner.ToString();
+                txtReceiverID.Text = fee.fk_Owner.ToString();
                 // An fk_Owner of 0 means no owner. Only a positive id is looked up, so the name
                 // box stays empty otherwise.
                 if (txtReceiverID.Text.Trim() != "" && txtReceiverID.Text.Trim() != "0")
                 {
-                    Owner.List own2 = new Owner.List();
-                    own2.GetData(int.Parse(txtReceiverID.Text.Trim()));
-                    txtReceiver.Text = own2.Name;
+                    Owner.List owner = new Owner.List();
+                    owner.GetData(int.Parse(txtReceiverID.Text.Trim()));
+                    txtReceiver.Text = owner.Name;
                 }
 
                 this.Title = "收费编辑：" + txtName.Text.Trim();
@@ -135,7 +135,7 @@ public class Fee_Edit : MyPage
             return;
         }
 
-        Fee.List q2 = new Fee.List();
+        Fee.List fee = new Fee.List();
 
         // ViewState, not the query string, is checked here. On postback it holds the decrypted key
         // stored during the first load.
@@ -144,49 +144,49 @@ public class Fee_Edit : MyPage
 
             // Loading the stored row first keeps the fields this form does not show, such as
             // number, creator and department, when UpdateData writes it back.
-            q2.GetData(int.Parse(ViewState["pk_Fee"].ToString()));
-            q2.fk_Community = int.Parse(ddlCommunity.SelectedValue);
+            fee.GetData(int.Parse(ViewState["pk_Fee"].ToString()));
+            fee.fk_Community = int.Parse(ddlCommunity.SelectedValue);
             // The hidden id box is filled by the owner picker page. An empty box is stored through
             // ToInt rather than int.Parse.
-            q2.fk_Owner = String.ToInt(txtReceiverID.Text.Trim());
-            q2.TypeID = int.Parse(ddlType.SelectedValue);
-            q2.StatusID = int.Parse(ddlStatus.SelectedValue);
-            q2.Name = txtName.Text.Trim();
-            q2.Description = txtDescription.Text.Trim();
-            q2.StartDate = txtStartDate.Text.Trim();
-            q2.EndDate = txtEndDate.Text.Trim();
-            q2.Amount1 = String.ToDecimal(this.txtAmount1.Text.Trim());
-            q2.Amount2 = String.ToDecimal(this.txtAmount2.Text.Trim());
-            q2.ModifyUser = int.Parse(Session["UserID"].ToString());
-            q2.ModifyDate = DateTime.Now.ToString();
-            q2.UpdateData(q2.pk_Fee);
+            fee.fk_Owner = String.ToInt(txtReceiverID.Text.Trim());
+            fee.TypeID = int.Parse(ddlType.SelectedValue);
+            fee.StatusID = int.Parse(ddlStatus.SelectedValue);
+            fee.Name = txtName.Text.Trim();
+            fee.Description = txtDescription.Text.Trim();
+            fee.StartDate = txtStartDate.Text.Trim();
+            fee.EndDate = txtEndDate.Text.Trim();
+            fee.Amount1 = String.ToDecimal(this.txtAmount1.Text.Trim());
+            fee.Amount2 = String.ToDecimal(this.txtAmount2.Text.Trim());
+            fee.ModifyUser = int.Parse(Session["UserID"].ToString());
+            fee.ModifyDate = DateTime.Now.ToString();
+            fee.UpdateData(fee.pk_Fee);
         }
         else
         {//新增
 
-            q2.fk_Community = int.Parse(ddlCommunity.SelectedValue);
-            q2.fk_User = int.Parse(Session["UserID"].ToString());
-            q2.fk_Department = int.Parse(Session["DepartmentID"].ToString());
-            q2.fk_Owner = String.ToInt(txtReceiverID.Text.Trim());
-            q2.TypeID = int.Parse(ddlType.SelectedValue);
-            q2.StatusID = int.Parse(ddlStatus.SelectedValue);
+            fee.fk_Community = int.Parse(ddlCommunity.SelectedValue);
+            fee.fk_User = int.Parse(Session["UserID"].ToString());
+            fee.fk_Department = int.Parse(Session["DepartmentID"].ToString());
+            fee.fk_Owner = String.ToInt(txtReceiverID.Text.Trim());
+            fee.TypeID = int.Parse(ddlType.SelectedValue);
+            fee.StatusID = int.Parse(ddlStatus.SelectedValue);
             // The number comes from the current time to the second. For example, 2024-03-05
             // 14:07:09 gives FE20240305140709, so two items created in the same second share a
             // number.
-            q2.Number = "FE" + DateTime.Now.ToString("yyyyMMddHHmmss");
-            q2.Name = txtName.Text.Trim();
-            q2.Description = txtDescription.Text.Trim();
-            q2.StartDate = txtStartDate.Text.Trim();
-            q2.EndDate = txtEndDate.Text.Trim();
-            q2.Amount1 = String.ToDecimal(this.txtAmount1.Text.Trim());
-            q2.Amount2 = String.ToDecimal(this.txtAmount2.Text.Trim());
-            q2.CreateUser = int.Parse(Session["UserID"].ToString());
-            q2.CreateDate = DateTime.Now.ToString();
+            fee.Number = "FE" + DateTime.Now.ToString("yyyyMMddHHmmss");
+            fee.Name = txtName.Text.Trim();
+            fee.Description = txtDescription.Text.Trim();
+            fee.StartDate = txtStartDate.Text.Trim();
+            fee.EndDate = txtEndDate.Text.Trim();
+            fee.Amount1 = String.ToDecimal(this.txtAmount1.Text.Trim());
+            fee.Amount2 = String.ToDecimal(this.txtAmount2.Text.Trim());
+            fee.CreateUser = int.Parse(Session["UserID"].ToString());
+            fee.CreateDate = DateTime.Now.ToString();
             // A new item starts with no modifying user, while the modify date equals the creation
             // time.
-            q2.ModifyUser = 0;
-            q2.ModifyDate = DateTime.Now.ToString();
-            q2.InsertData();
+            fee.ModifyUser = 0;
+            fee.ModifyDate = DateTime.Now.ToString();
+            fee.InsertData();
         }
 
         Response.Redirect("List.aspx?" + "active=" + Request.QueryString["active"]);
