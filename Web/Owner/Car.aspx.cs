@@ -202,13 +202,13 @@
 	    protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
 	    {
 
-            Car obj = new Car();
+            Car car = new Car();
 
-            int DataGridRow = 0;
+            int rowIndex = 0;
 
 	        if (e.CommandName == "_delete") {
-	            DataGridRow = Convert.ToInt32(e.CommandArgument);
-	            obj.DeleteData(int.Parse(((Label)GridView1.Rows[DataGridRow].FindControl("lblID")).Text));
+	            rowIndex = Convert.ToInt32(e.CommandArgument);
+	            car.DeleteData(int.Parse(((Label)GridView1.Rows[rowIndex].FindControl("lblID")).Text));
 	        }
 
 	        GridBind();

@@ -70,16 +70,16 @@
 
 					txtReceiverID.Text = Car.fk_Owner.ToString();
 					if ( txtReceiverID.Text.Trim() != "" && txtReceiverID.Text.Trim() != "0" ) {
-					    List cobj = new List();
-					    cobj.GetData(int.Parse(txtReceiverID.Text.Trim()));
-					    txtReceiver.Text = cobj.Name;
+					    List owner = new List();
+					    owner.GetData(int.Parse(txtReceiverID.Text.Trim()));
+					    txtReceiver.Text = owner.Name;
 					}
 
 					txtParkingID.Text = Car.fk_Parking.ToString();
 					if ( txtParkingID.Text.Trim() != "" && txtParkingID.Text.Trim() != "0" ) {
-					    MojoCube.Office.Parking.List cobj = new MojoCube.Office.Parking.List();
-					    cobj.GetData(int.Parse(txtParkingID.Text.Trim()));
-					    txtParking.Text = cobj.Name;
+					    MojoCube.Office.Parking.List parking = new MojoCube.Office.Parking.List();
+					    parking.GetData(int.Parse(txtParkingID.Text.Trim()));
+					    txtParking.Text = parking.Name;
 					}
 
 					// 页面标题

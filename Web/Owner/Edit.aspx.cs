@@ -75,9 +75,9 @@
 					txtSocialMedia.Text = Owner.SocialMedia;
 					txtReceiverID.Text = Owner.ParentID.ToString();
 					if ( txtReceiverID.Text.Trim() != "" && txtReceiverID.Text.Trim() != "0" ) {
-					    List cobj = new List();
-					    cobj.GetData(int.Parse(txtReceiverID.Text.Trim()));
-					    txtReceiver.Text = cobj.Name;
+					    List parent = new List();
+					    parent.GetData(int.Parse(txtReceiverID.Text.Trim()));
+					    txtReceiver.Text = parent.Name;
 					}
 
 

@@ -94,10 +94,10 @@ public class Owner_List : MojoCube.Api.UI.MyPage, System.Web.SessionState.IRequi
 
     protected void GridView1_Sorting(object sender, GridViewSortEventArgs e)
     {
-        string sortOrder;
-        sortOrder = e.SortExpression;
+        string sortExpression;
+        sortExpression = e.SortExpression;
 
-        if (this.ViewState["OrderByKey"].ToString() == sortOrder)
+        if (this.ViewState["OrderByKey"].ToString() == sortExpression)
         {
             if ((bool)this.ViewState["OrderByType"] == true)
             {
@@ -193,14 +193,14 @@ public class Owner_List : MojoCube.Api.UI.MyPage, System.Web.SessionState.IRequi
 
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        MojoCube.Office.Owner.List Helper = new MojoCube.Office.Owner.List();
-        int rowId = 0;
+        MojoCube.Office.Owner.List list = new MojoCube.Office.Owner.List();
+        int rowIndex = 0;
         //事件中的删除操作
         if (e.CommandName == "_delete")
         {
-            rowId = Convert.ToInt32(e.CommandArgument);
-            Helper.DeleteData(int.Parse(
-                ((Label)GridView1.Rows[rowId].FindControl("lblID")).Text));
+            rowIndex = Convert.ToInt32(e.CommandArgument);
+            list.DeleteData(int.Parse(
+                ((Label)GridView1.Rows[rowIndex].FindControl("lblID")).Text));
         }
         GridBind();
     }
