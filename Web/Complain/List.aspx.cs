@@ -149,11 +149,11 @@ public partial class Complain_List : MyPage
     {
         Complain.List com = new Complain.List();
 
-        int id = 0;
+        int index = 0;
         if (e.CommandName == "_delete")
         {
-            id = Convert.ToInt32(e.CommandArgument);
-            com.DeleteData(Int32.Parse(((Label)GridView1.Rows[id].FindControl("lblID")).Text));
+            index = Convert.ToInt32(e.CommandArgument);
+            com.DeleteData(Int32.Parse(((Label)GridView1.Rows[index].FindControl("lblID")).Text));
         }
 
         GridBind();
