@@ -69,25 +69,25 @@ public class Device_Edit : MyPage
                 ViewState["pk_Device"] = Security.DecryptString(Request.QueryString["id"]);
 
                 //数据调用处理
-                Device.List MyInfo = new Device.List();
+                Device.List device = new Device.List();
                 // int.Parse throws if the decrypted id is not a plain integer.
-                MyInfo.GetData(int.Parse(ViewState["pk_Device"].ToString()));
+                device.GetData(int.Parse(ViewState["pk_Device"].ToString()));
 
-                Sql.ddlFindByValue(ddlCommunity, MyInfo.fk_Community.ToString());
-                txtName.Text = MyInfo.Name;
-                txtBrand.Text = MyInfo.Brand;
-                txtPrice.Text = MyInfo.Price.ToString();
-                txtQty.Text = MyInfo.Qty.ToString();
+                Sql.ddlFindByValue(ddlCommunity, device.fk_Community.ToString());
+                txtName.Text = device.Name;
+                txtBrand.Text = device.Brand;
+                txtPrice.Text = device.Price.ToString();
+                txtQty.Text = device.Qty.ToString();
                 // BuyDate is stored as text and may be empty; it is reformatted only when present,
                 // because DateTime.Parse on an empty string throws.
-                if (MyInfo.BuyDate != "")
+                if (device.BuyDate != "")
                 {
                     // The yyyy-MM-dd form keeps the date short, e.g. a stored "2020-03-05
                     // 00:00:00" shows as "2020-03-05".
-                    txtBuyDate.Text = DateTime.Parse(MyInfo.BuyDate).ToString("yyyy-MM-dd");
+                    txtBuyDate.Text = DateTime.Parse(device.BuyDate).ToString("yyyy-MM-dd");
                 }
-                txtUseTime.Text = MyInfo.UseTime.ToString();
-                txtDescription.Text = MyInfo.Description;
+                txtUseTime.Text = device.UseTime.ToString();
+                txtDescription.Text = device.Description;
 
                 Title = "设备编辑：" + txtName.Text.Trim();
             }
@@ -133,53 +133,53 @@ public class Device_Edit : MyPage
         }
 
         //变量定义
-        Device.List MyInfo = new Device.List();
+        Device.List device = new Device.List();
         // ViewState holds the key only when the page was opened with an id, so its absence means a
         // new device.
         if (ViewState["pk_Device"] != null)
         {
             //编辑处理
             //数据检索，编辑处理
-            MyInfo.GetData(int.Parse(ViewState["pk_Device"].ToString()));
-            MyInfo.fk_Community = int.Parse(ddlCommunity.SelectedValue);
-            MyInfo.Name = txtName.Text.Trim();
-            MyInfo.Brand = txtBrand.Text.Trim();
+            device.GetData(int.Parse(ViewState["pk_Device"].ToString()));
+            device.fk_Community = int.Parse(ddlCommunity.SelectedValue);
+            device.Name = txtName.Text.Trim();
+            device.Brand = txtBrand.Text.Trim();
             // Price, quantity and service life go through the shared converters instead of parse
             // calls, so entered text is not passed to a plain parse.
-            MyInfo.Price = MojoCube.Office.String.ToDecimal(txtPrice.Text.Trim());
-            MyInfo.Qty = MojoCube.Office.String.ToInt(txtQty.Text.Trim());
-            MyInfo.BuyDate = txtBuyDate.Text.Trim();
-            MyInfo.UseTime = MojoCube.Office.String.ToInt(txtUseTime.Text.Trim());
-            MyInfo.Description = txtDescription.Text.Trim();
-            MyInfo.ModifyUser = int.Parse(Session["UserID"].ToString());
-            MyInfo.ModifyDate = DateTime.Now.ToString();
-            MyInfo.UpdateData(MyInfo.pk_Device);
+            device.Price = MojoCube.Office.String.ToDecimal(txtPrice.Text.Trim());
+            device.Qty = MojoCube.Office.String.ToInt(txtQty.Text.Trim());
+            device.BuyDate = txtBuyDate.Text.Trim();
+            device.UseTime = MojoCube.Office.String.ToInt(txtUseTime.Text.Trim());
+            device.Description = txtDescription.Text.Trim();
+            device.ModifyUser = int.Parse(Session["UserID"].ToString());
+            device.ModifyDate = DateTime.Now.ToString();
+            device.UpdateData(device.pk_Device);
         }
         else
         {
             //新增处理
 
-            MyInfo.fk_Community = int.Parse(ddlCommunity.SelectedValue);
-            MyInfo.fk_User = int.Parse(Session["UserID"].ToString());
-            MyInfo.fk_Department = int.Parse(Session["DepartmentID"].ToString());
-            MyInfo.TypeID = 0;
-            MyInfo.StatusID = 0;
+            device.fk_Community = int.Parse(ddlCommunity.SelectedValue);
+            device.fk_User = int.Parse(Session["UserID"].ToString());
+            device.fk_Department = int.Parse(Session["DepartmentID"].ToString());
+            device.TypeID = 0;
+            device.StatusID = 0;
             // The number is built from the time to the second, so two devices added in the same
             // second get the same number.
-            MyInfo.Number = "DV" + DateTime.Now.ToString("yyyyMMddHHmmss");
-            MyInfo.Name = txtName.Text.Trim();
-            MyInfo.Brand = txtBrand.Text.Trim();
-            MyInfo.Price = MojoCube.Office.String.ToDecimal(txtPrice.Text.Trim());
-            MyInfo.Qty = MojoCube.Office.String.ToInt(txtQty.Text.Trim());
-            MyInfo.BuyDate = txtBuyDate.Text.Trim();
-            MyInfo.UseTime = MojoCube.Office.String.ToInt(txtUseTime.Text.Trim());
-            MyInfo.ImagePath = string.Empty;
-            MyInfo.Description = txtDescription.Text.Trim();
-            MyInfo.CreateUser = int.Parse(Session["UserID"].ToString());
-            MyInfo.CreateDate = DateTime.Now.ToString();
-            MyInfo.ModifyUser = 0;
-            MyInfo.ModifyDate = DateTime.Now.ToString();
-            MyInfo.InsertData();
+            device.Number = "DV" + DateTime.Now.ToString("yyyyMMddHHmmss");
+            device.Name = txtName.Text.Trim();
+            device.Brand = txtBrand.Text.Trim();
+            device.Price = MojoCube.Office.String.ToDecimal(txtPrice.Text.Trim());
+            device.Qty = MojoCube.Office.String.ToInt(txtQty.Text.Trim());
+            device.BuyDate = txtBuyDate.Text.Trim();
+            device.UseTime = MojoCube.Office.String.ToInt(txtUseTime.Text.Trim());
+            device.ImagePath = string.Empty;
+            device.Description = txtDescription.Text.Trim();
+            device.CreateUser = int.Parse(Session["UserID"].ToString());
+            device.CreateDate = DateTime.Now.ToString();
+            device.ModifyUser = 0;
+            device.ModifyDate = DateTime.Now.ToString();
+            device.InsertData();
 
         }
 

@@ -90,11 +90,11 @@ public class Device_List : MyPage
     private void GridBind()
     {
         //分页控件数据传递处理
-        AdminPager MyPager = new AdminPager(ListPager);
-        MyPager.PageSize = MojoCube.Office.String.PageSize();
-        MyPager.ConnStr = Connection.ConnString();
-        MyPager.TableName = "View_Device_List";
-        MyPager.strGetFields = "*";
+        AdminPager pager = new AdminPager(ListPager);
+        pager.PageSize = MojoCube.Office.String.PageSize();
+        pager.ConnStr = Connection.ConnString();
+        pager.TableName = "View_Device_List";
+        pager.strGetFields = "*";
         string strWhere = "1=1";
         if (ddlCommunity.SelectedItem.Text.Trim() != "")
         {
@@ -104,14 +104,14 @@ public class Device_List : MyPage
         {
             strWhere = strWhere + " and Name like " + LikeContains(txtName.Text.Trim());
         }
-        MyPager.where = strWhere;
+        pager.where = strWhere;
         // The sort field comes from ViewState, which the Sorting handler fills from the grid's own
         // sort expressions.
-        MyPager.fldName = ViewState["OrderByKey"].ToString();
-        MyPager.OrderType = (bool)ViewState["OrderByType"];
+        pager.fldName = ViewState["OrderByKey"].ToString();
+        pager.OrderType = (bool)ViewState["OrderByType"];
 
         //GirdView数据传递处理
-        GridView1.DataSource = MyPager.GetTable();
+        GridView1.DataSource = pager.GetTable();
         GridView1.DataBind();
         //表格间隔色
         GridView1.AlternatingRowStyle.BackColor = Color.FromArgb(16382457);
@@ -222,7 +222,7 @@ public class Device_List : MyPage
     /// <param name="e"></param>
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        Device.List MyInfo = new Device.List();
+        Device.List device = new Device.List();
         int intRow = 0;
         if (e.CommandName == "_delete")
         {
@@ -230,7 +230,7 @@ public class Device_List : MyPage
             intRow = Convert.ToInt32(e.CommandArgument);
             // CommandArgument is the row index on the current page, not the key; the key is read
             // from that row's lblID label.
-            MyInfo.DeleteData(int.Parse(((Label)GridView1.Rows[intRow].FindControl("lblID")).Text));
+            device.DeleteData(int.Parse(((Label)GridView1.Rows[intRow].FindControl("lblID")).Text));
         }
 
         // Rebinding after any command refreshes the page of rows and the empty message.
