@@ -35,28 +35,28 @@ public partial class Activity_Edit : MojoCube.Api.UI.MyPage
                 // presence is what makes a save an update rather than an insert.
                 ViewState["pk_Activity"] = Security.DecryptString(Request.QueryString["id"]);
 
-                Activity.List Models = new Activity.List();
-                Models.GetData(int.Parse(ViewState["pk_Activity"].ToString()));
+                Activity.List activity = new Activity.List();
+                activity.GetData(int.Parse(ViewState["pk_Activity"].ToString()));
 
-                Sql.ddlFindByValue(ddlCommunity, Models.fk_Community.ToString());
-                Sql.ddlFindByValue(ddlType, Models.TypeID.ToString());
-                Sql.ddlFindByValue(ddlStatus, Models.StatusID.ToString());
+                Sql.ddlFindByValue(ddlCommunity, activity.fk_Community.ToString());
+                Sql.ddlFindByValue(ddlType, activity.TypeID.ToString());
+                Sql.ddlFindByValue(ddlStatus, activity.StatusID.ToString());
 
-                txtTitle.Text = Models.Title;
-                txtPlace.Text = Models.Place;
-                txtBudget.Text = Models.Budget.ToString();
-                txtTarget.Text = Models.Target;
-                txtResult.Text = Models.Result;
+                txtTitle.Text = activity.Title;
+                txtPlace.Text = activity.Place;
+                txtBudget.Text = activity.Budget.ToString();
+                txtTarget.Text = activity.Target;
+                txtResult.Text = activity.Result;
                 // Empty dates are left blank because DateTime.Parse throws on an empty string.
-                if (Models.StartDate != "")
+                if (activity.StartDate != "")
                 {
-                    txtStartDate.Text = DateTime.Parse(Models.StartDate).ToString("yyyy-MM-dd");
+                    txtStartDate.Text = DateTime.Parse(activity.StartDate).ToString("yyyy-MM-dd");
                 }
-                if (Models.EndDate != "")
+                if (activity.EndDate != "")
                 {
-                    txtEndDate.Text = DateTime.Parse(Models.EndDate).ToString("yyyy-MM-dd");
+                    txtEndDate.Text = DateTime.Parse(activity.EndDate).ToString("yyyy-MM-dd");
                 }
-                txtDescription.Text = Models.Description;
+                txtDescription.Text = activity.Description;
 
                 Title = "活动编辑：" + txtTitle.Text.Trim();
             }
@@ -87,62 +87,62 @@ public partial class Activity_Edit : MojoCube.Api.UI.MyPage
             return;
         }
         
-        Activity.List Models = new Activity.List();
+        Activity.List activity = new Activity.List();
 
         // The record is reloaded first so that columns this form does not touch, such as
         // ImagePath, fk_User and CreateDate, keep their stored values when UpdateData writes it
         // back.
         if (ViewState["pk_Activity"] != null)
         {
-            Models.GetData(int.Parse(ViewState["pk_Activity"].ToString()));
+            activity.GetData(int.Parse(ViewState["pk_Activity"].ToString()));
 
             // The blank community item was rejected above, so SelectedValue parses here. Type and
             // status have no blank item.
-            Models.fk_Community = int.Parse(ddlCommunity.SelectedValue);
-            Models.TypeID = int.Parse(ddlType.SelectedValue);
-            Models.StatusID = int.Parse(ddlStatus.SelectedValue);
-            Models.Title = txtTitle.Text.Trim();
-            Models.Description = txtDescription.Text.Trim();
-            Models.Place = txtPlace.Text.Trim();
-            Models.Target = txtTarget.Text.Trim();
-            Models.Budget = String.ToDecimal(txtBudget.Text.Trim());
-            Models.Result = txtResult.Text.Trim();
-            Models.StartDate = txtStartDate.Text.Trim();
-            Models.EndDate = txtEndDate.Text.Trim();
+            activity.fk_Community = int.Parse(ddlCommunity.SelectedValue);
+            activity.TypeID = int.Parse(ddlType.SelectedValue);
+            activity.StatusID = int.Parse(ddlStatus.SelectedValue);
+            activity.Title = txtTitle.Text.Trim();
+            activity.Description = txtDescription.Text.Trim();
+            activity.Place = txtPlace.Text.Trim();
+            activity.Target = txtTarget.Text.Trim();
+            activity.Budget = String.ToDecimal(txtBudget.Text.Trim());
+            activity.Result = txtResult.Text.Trim();
+            activity.StartDate = txtStartDate.Text.Trim();
+            activity.EndDate = txtEndDate.Text.Trim();
             // Session["UserID"] must be set, or ToString throws on null.
-            Models.ModifyUser = int.Parse(Session["UserID"].ToString());
-            Models.ModifyDate = DateTime.Now.ToString();
+            activity.ModifyUser = int.Parse(Session["UserID"].ToString());
+            activity.ModifyDate = DateTime.Now.ToString();
 
-            Models.UpdateData(Models.pk_Activity);
+            activity.UpdateData(activity.pk_Activity);
         }
         else
         {
-            Models.fk_Community = int.Parse(ddlCommunity.SelectedValue);
+            activity.fk_Community = int.Parse(ddlCommunity.SelectedValue);
 
             // The owner and department are taken from the session once, at creation, and the
             // update branch never changes them.
-            Models.fk_User = int.Parse(Session["UserID"].ToString());
-            Models.fk_Department = int.Parse(Session["DepartmentID"].ToString());
+            activity.fk_User = int.Parse(Session["UserID"].ToString());
+            activity.fk_Department = int.Parse(Session["DepartmentID"].ToString());
 
-            Models.TypeID = int.Parse(ddlType.SelectedValue);
-            Models.StatusID = int.Parse(ddlStatus.SelectedValue);
-            Models.Title = txtTitle.Text.Trim();
-            Models.Description = txtDescription.Text.Trim();
-            Models.Place = txtPlace.Text.Trim();
-            Models.Target = txtTarget.Text.Trim();
-            Models.Budget = String.ToDecimal(txtBudget.Text.Trim());
-            Models.Result = txtResult.Text.Trim();
-            Models.ImagePath = string.Empty;
-            Models.StartDate = txtStartDate.Text.Trim();
-            Models.EndDate = txtEndDate.Text.Trim();
-            Models.CreateUser = int.Parse(Session["UserID"].ToString());
-            Models.CreateDate = DateTime.Now.ToString();
+            activity.TypeID = int.Parse(ddlType.SelectedValue);
+            activity.StatusID = int.Parse(ddlStatus.SelectedValue);
+            activity.Title = txtTitle.Text.Trim();
+            activity.Description = txtDescription.Text.Trim();
+            activity.Place = txtPlace.Text.Trim();
+            activity.Target = txtTarget.Text.Trim();
+            activity.Budget = String.ToDecimal(txtBudget.Text.Trim());
+            activity.Result = txtResult.Text.Trim();
+            activity.ImagePath = string.Empty;
+            activity.StartDate = txtStartDate.Text.Trim();
+            activity.EndDate = txtEndDate.Text.Trim();
+            activity.CreateUser = int.Parse(Session["UserID"].ToString());
+            activity.CreateDate = DateTime.Now.ToString();
             // Zero marks an activity that nobody has modified yet. ModifyDate still starts equal
             // to CreateDate.
-            Models.ModifyUser = 0;
-            Models.ModifyDate = DateTime.Now.ToString();
+            activity.ModifyUser = 0;
+            activity.ModifyDate = DateTime.Now.ToString();
 
-            Models.InsertData();
+            activity.InsertData();
         }
 
         // The active value is passed back so the list page opens in the same state.

@@ -104,15 +104,15 @@ public partial class Activity_List : MojoCube.Api.UI.MyPage
     }
     protected void GridView1_Sorting(object sender, GridViewSortEventArgs e)
     {
-        string SoryBy = e.SortExpression;
-        if (!IsSortableColumn(SoryBy))
+        string sortBy = e.SortExpression;
+        if (!IsSortableColumn(sortBy))
         {
             GridBind();
             return;
         }
         // Clicking the current sort column flips the direction. Clicking a new column keeps the
         // current direction.
-        if (ViewState["OrderByKey"].ToString() == SoryBy)
+        if (ViewState["OrderByKey"].ToString() == sortBy)
         {
             if ((bool)ViewState["OrderByType"])
             {
@@ -188,14 +188,14 @@ public partial class Activity_List : MojoCube.Api.UI.MyPage
     }
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        Activity.List Models = new Activity.List();
+        Activity.List activity = new Activity.List();
         int RowIndex = 0;
         if (e.CommandName == "_delete")
         {
             // CommandArgument is a row index within the current page of GridView1.Rows, not a key.
             // The key is read from that row's lblID.
             RowIndex = Convert.ToInt32(e.CommandArgument);
-            Models.DeleteData(int.Parse(((Label)GridView1.Rows[RowIndex].FindControl("lblID")).Text));
+            activity.DeleteData(int.Parse(((Label)GridView1.Rows[RowIndex].FindControl("lblID")).Text));
         }
         // The grid is rebound after any command so a deleted row disappears and the empty notice
         // updates.
