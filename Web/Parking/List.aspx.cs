@@ -192,13 +192,13 @@ public partial class Parking_List : MojoCube.Api.UI.MyPage
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
         MojoCube.Office.Parking.List data = new MojoCube.Office.Parking.List();
-        int RowID = 0;
+        int rowIndex = 0;
         if (e.CommandName == "_delete")
         {
             // CommandArgument is the row index on the current page, not the record key. The key is
             // read from that row's lblID label.
-            RowID = System.Convert.ToInt32(e.CommandArgument);
-            data.DeleteData(int.Parse(((Label)GridView1.Rows[RowID].FindControl("lblID")).Text));
+            rowIndex = System.Convert.ToInt32(e.CommandArgument);
+            data.DeleteData(int.Parse(((Label)GridView1.Rows[rowIndex].FindControl("lblID")).Text));
         }
         // The grid is rebound after any command, so a deleted row disappears and the empty
         // placeholder updates.
