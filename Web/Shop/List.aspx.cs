@@ -119,8 +119,8 @@ public partial class Shop_List : MojoCube.Api.UI.MyPage
         DataControlRowType.DataRow)
         {
             e.Row.Attributes.Add("onclick", "selectRow('" + e.Row.ClientID + "')");
-            string appid = Security.EncryptString(((Label)e.Row.FindControl("lblID")).Text);
-            ((HyperLink)e.Row.FindControl("gvEdit")).NavigateUrl = "Edit.aspx?id=" + appid + "&active=" + Request.QueryString["active"];
+            string id = Security.EncryptString(((Label)e.Row.FindControl("lblID")).Text);
+            ((HyperLink)e.Row.FindControl("gvEdit")).NavigateUrl = "Edit.aspx?id=" + id + "&active=" + Request.QueryString["active"];
 
             ((Label)e.Row.FindControl("lblCreateDate")).Text
                 = DateTime.Parse(((Label)e.Row.FindControl("lblCreateDate")).Text
