@@ -153,13 +153,13 @@ public class Repair_List : MyPage, System.Web.SessionState.IRequiresSessionState
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
         MojoCube.Office.Repair.List objRepair_List = new MojoCube.Office.Repair.List();
-        int inx = 0;
+        int index = 0;
 
         //删除
         if (e.CommandName == "_delete")
         {
-            inx = Convert.ToInt32(e.CommandArgument);
-            objRepair_List.DeleteData(int.Parse(((Label)GridView1.Rows[inx].FindControl("lblID")).Text));
+            index = Convert.ToInt32(e.CommandArgument);
+            objRepair_List.DeleteData(int.Parse(((Label)GridView1.Rows[index].FindControl("lblID")).Text));
         }
 
         GridBind();
