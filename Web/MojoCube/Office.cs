@@ -35,17 +35,17 @@ namespace MojoCube.Office
             string sql = "select " + textField + ", " + valueField + " from " + table
                 + (string.IsNullOrEmpty(where) ? "" : " where " + where)
                 + " order by " + orderField + " " + orderType;
-            DataTable table1 = new DataTable();
+            DataTable rows = new DataTable();
             using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(sql, Connection.ConnString()))
             {
-                adapter.Fill(table1);
+                adapter.Fill(rows);
             }
             ddl.Items.Clear();
             if (firstItem != null)
             {
                 ddl.Items.Add(firstItem);
             }
-            foreach (DataRow row in table1.Rows)
+            foreach (DataRow row in rows.Rows)
             {
                 ddl.Items.Add(new ListItem(row[0].ToString(), row[1].ToString()));
             }
