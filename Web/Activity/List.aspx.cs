@@ -183,8 +183,7 @@ public partial class Activity_List : MojoCube.Api.UI.MyPage
         // This runs for every row, including those rebuilt on postback, so the sort arrow follows
         // the current ViewState.
         AdminGridView.SetSortingRowCreated(e, (string)ViewState["OrderByKey"], (bool)ViewState["OrderByType"], GridView1);
-        string[] FindControls = {"gvDelete"};
-        AdminGridView.SetDataRow(e, FindControls);
+        AdminGridView.SetDataRow(e, new string[] { "gvDelete" });
     }
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {

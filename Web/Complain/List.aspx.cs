@@ -141,8 +141,7 @@ public partial class Complain_List : MyPage
         AdminGridView.SetSortingRowCreated(e, ViewState["OrderByKey"].ToString(), (bool)ViewState["OrderByType"], GridView1);
 
         //附加行ToolTip全局提示
-        string[] arrEmptyTemp = { "gvDelete" };
-        AdminGridView.SetDataRow(e, arrEmptyTemp);
+        AdminGridView.SetDataRow(e, new string[] { "gvDelete" });
     }
 
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)

@@ -191,10 +191,8 @@
 			AdminGridView.SetSortingRowCreated(e,(string)ViewState["OrderByKey"], (bool)ViewState["OrderByType"],GridView1);
 
 			// 设置要删除的字段 如 gvDel
-			string[] ss={"gvDelete"};
-
 			// 统一设置行样式
-			AdminGridView.SetDataRow(e,ss);
+			AdminGridView.SetDataRow(e, new string[] { "gvDelete" });
 		}
 
 

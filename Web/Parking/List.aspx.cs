@@ -181,8 +181,7 @@ public partial class Parking_List : MojoCube.Api.UI.MyPage
         // Sort markers are set while the rows are created, using the same ViewState key and
         // direction that the last bind sorted by.
         MojoCube.Api.UI.AdminGridView.SetSortingRowCreated(e, (string)ViewState["OrderByKey"], (bool)ViewState["OrderByType"], GridView1);
-        string[] delLinks = { "gvDelete" };
-        MojoCube.Api.UI.AdminGridView.SetDataRow(e, delLinks);
+        MojoCube.Api.UI.AdminGridView.SetDataRow(e, new string[] { "gvDelete" });
     }
     /// <summary>
     /// 列表指令事件，暂时只处理删除

@@ -123,7 +123,7 @@ public class Repair_List : MyPage, System.Web.SessionState.IRequiresSessionState
 
     protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        if ((e.Row.RowType == DataControlRowType.DataRow))
+        if (e.Row.RowType == DataControlRowType.DataRow)
         {
             e.Row.Attributes.Add("onclick", "selectRow('" + e.Row.ClientID + "')");
 
@@ -145,8 +145,7 @@ public class Repair_List : MyPage, System.Web.SessionState.IRequiresSessionState
     protected void GridView1_RowCreated(object sender, GridViewRowEventArgs e)
     {
         AdminGridView.SetSortingRowCreated(e, (string)ViewState["OrderByKey"], (bool)ViewState["OrderByType"], GridView1);
-        string[] sArray = { "gvDelete" };
-        AdminGridView.SetDataRow(e, sArray);
+        AdminGridView.SetDataRow(e, new string[] { "gvDelete" });
     }
 
 

@@ -140,8 +140,7 @@ public partial class Shop_List : MojoCube.Api.UI.MyPage
         AdminGridView.SetSortingRowCreated(e, (string)this.ViewState["OrderByKey"],
             (bool)this.ViewState["OrderByType"], this.GridView1);
 
-        string[] strCtr = { "gvDelete" };
-        AdminGridView.SetDataRow(e, strCtr);
+        AdminGridView.SetDataRow(e, new string[] { "gvDelete" });
 
     }
 
